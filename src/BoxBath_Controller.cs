@@ -1,0 +1,16 @@
+/*
+ * Open and Close state hashes on the single base layer, index 0.
+ */
+using UnityEngine;
+
+public class BoxBath_Controller {
+    
+    public enum LayerIndex  {
+        Base_Layer = 0,
+    }
+    
+    public enum Base_Layer  {
+        Open  = 759002824,
+        Close  = 1468850498,
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ChangeVisualForPC : MonoBehaviour
+{
+    public string   m_NamePC;
+	
+    void Start()
+    {
+    }
+}
