@@ -416,7 +416,7 @@ public class ColorPickerWindow : AnimWindow
 		}
 
 		// Shows only the bonus type this furniture's upgrade gives by turning off the other one.
-		if (m_BaseFurniture.m_TypeUpgrade == BaseFurniture.TYPE_UPGRADE.Coins)
+		if (m_BaseFurniture.m_TypeUpgrade == UpgradeManager.TYPE.More_Coins)
 		{
 			m_BonusTime.SetActive(false);
 			m_BonusTime_Little.SetActive(false);

@@ -37,7 +37,8 @@ public class ItemsManager : Singleton<ItemsManager>
 		none,
         Reward,
         Destination,
-        Stereo
+        Stereo,
+        INVALID
 
 	}
     public List<FurnitureBehavior> oItemList = new List<FurnitureBehavior>();

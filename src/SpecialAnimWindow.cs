@@ -81,7 +81,7 @@ public class SpecialAnimWindow : AnimWindow
     public override void CloseWindow(bool _instant)
     {
         FabricManager.Instance.PlaySFX_2D(FabricManagerID.SoundEvent.ui_pl_poppup_out);
-        m_SM.SetState((int)State.Outro);
+        m_SM.SetState((int)State.OUTRO);
         if (_instant)
         {
             OnFadeOutComplete();

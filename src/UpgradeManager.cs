@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class UpgradeManager : MonoBehaviour
 {
-    public enum TYPE { More_Coins, Less_Time }
+    public enum TYPE { More_Coins, Less_Time, INVALID }
 
     static UpgradeManager   m_Instance = null;
     public  int             m_Coins_Added = 1;           // Nb de Coins que rajoute l'amelioration

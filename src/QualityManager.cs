@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QualityManager : Singleton<QualityManager>
+{
+    public bool IsLowEndDevice()
+    {
+        return false;
+    }
+}
