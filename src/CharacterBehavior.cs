@@ -3,9 +3,30 @@ using System.Collections.Generic;
 
 public class CharacterBehavior : MonoBehaviour
 {
+    /// <summary>
+    /// The character's animations; each names its states of chahuman_Controller (Couch plays
+    /// Couch_IN, then Couch_Loop, and stops with Couch_OUT).
+    /// </summary>
     public enum ANIMATION
     {
-        None
+        Generic,
+        GenCrouch,
+        FridgeDoor,
+        Bath,
+        Brush,
+        Couch,
+        CouchRead,
+        Elastic,
+        Elliptic,
+        Espresso,
+        MakeUp,
+        Nap,
+        Table,
+        Watering,
+        Dishes,
+        Shower,
+        Mirror,
+        Success
     }
 
     public enum CLOTHES_SPECIAL

@@ -9,6 +9,19 @@ public class FurnitureBehavior : BaseFurniture
 
     public Vector3 m_CloseUpCam_Modifier = Vector3.zero;
 
+    /// <summary>
+    /// The placed furniture, its purchase tile and its box; each holds its collider one level
+    /// under it.
+    /// </summary>
+    public GameObject m_Furniture;
+    public GameObject m_PurchaseTile;
+    public GameObject m_Box;
+
+    /// <summary>
+    /// The renderers that show the furniture's colour.
+    /// </summary>
+    public Renderer[] m_Renderers;
+
     [HideInInspector]
     public bool m_UnboxAssign;
 

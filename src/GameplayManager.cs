@@ -145,6 +145,7 @@ public class GameplayManager : Singleton<GameplayManager>
 	{
 		AnimWindow oLoadingScreen = (AnimWindow)(WindowsManager.Instance.GetWindow(WindowID.ID.LoadingWindow)as AnimWindow);
 		oLoadingScreen.CloseWindow();
+		CameraManager.Instance.StartIntro();
 	}
 	#endregion
 	

@@ -16,6 +16,7 @@ namespace UnityEngine
         public const float FrameStep = 1f / 30f;
         internal static List<GameObject> s_Objects = new List<GameObject>();
         internal static List<Object> s_ToDestroy = new List<Object>();
+        internal static List<KeyValuePair<Object, float>> s_TimedDestroy = new List<KeyValuePair<Object, float>>();
         internal static List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
         internal static bool s_BuildingPrefab;
@@ -49,7 +50,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
-            s_Objects.Clear(); s_ToDestroy.Clear(); s_Coroutines.Clear(); s_Invokes.Clear();
+            s_Objects.Clear(); s_ToDestroy.Clear(); s_TimedDestroy.Clear(); s_Coroutines.Clear(); s_Invokes.Clear();
             s_Time = 0; s_DeltaTime = 0; s_FrameCount = 0; s_Mouse = s_MousePrev = false; ErrorCount = 0;
             s_KeyDown = s_KeyPending = KeyCode.None; s_GuiClick = s_GuiClickPending = null;
             Random.InitState(1);
@@ -78,6 +79,7 @@ namespace UnityEngine
             GuiLabels.Clear();
             ForEachBehaviour("OnGUI");
             s_MousePrev = s_Mouse;
+            foreach (KeyValuePair<Object, float> d in s_TimedDestroy.Where(d => d.Value <= s_Time).ToList()) { s_TimedDestroy.Remove(d); Object.Destroy(d.Key); }
             while (s_ToDestroy.Count > 0)
             {
                 Object o = s_ToDestroy[0];

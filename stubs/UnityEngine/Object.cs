@@ -29,6 +29,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original) { return Cloner.Clone(original); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
         public static void Destroy(Object obj) { if (obj != null) Engine.s_ToDestroy.Add(obj); }
+        public static void Destroy(Object obj, float t) { Engine.s_TimedDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
 
