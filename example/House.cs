@@ -186,6 +186,20 @@ public static class House
         CharacterBehavior character = Add<CharacterBehavior>(go);
         character.mCharacterIndex = index;
         character.oTrailRenderer = Add<TrailRenderer>(Child(go, "Trail", Vector3.zero));
+        character.m_Items = Variants(go, "Item", System.Enum.GetValues(typeof(ActivityManager.ITEMS)).Length);
+        character.m_Hairs = Variants(go, "Hair", 3);
+        character.m_Heads = Variants(go, "Head", 3);
+        character.m_Tops = Variants(go, "Top", 3);
+        character.m_Bottoms = Variants(go, "Bottom", 3);
+        character.m_Shoes = Variants(go, "Shoes", 3);
+        character.m_SwimmingClothes = Child(go, "Swimming", Vector3.zero);
+        character.m_SleepingClothes = Child(go, "Sleeping", Vector3.zero);
+        character.m_TrainingClothes = Child(go, "Training", Vector3.zero);
+    }
+
+    static GameObject[] Variants(GameObject parent, string name, int count)
+    {
+        return Enumerable.Range(0, count).Select(i => Child(parent, name + i, Vector3.zero)).ToArray();
     }
 
     static ActivityManager.Activity Activity(ActivityManager.TYPE type, int reward, ItemsManager.TYPE item, params ActivityManager.Activity.Action[] steps)

@@ -27,6 +27,7 @@ public class ProgressionManager : Singleton<ProgressionManager>
     {
         public bool m_Unlock;
         public bool m_Upgrade;
+        public bool m_InBox;
         public Color m_Color = Color.white;
         public ColorInfo[] m_ColorInfos;
     }
@@ -137,6 +138,7 @@ public class ProgressionManager : Singleton<ProgressionManager>
         {
             DravatroSerializer<bool>.Write(ao_OutputStream, lo_Furniture.m_Unlock);
             DravatroSerializer<bool>.Write(ao_OutputStream, lo_Furniture.m_Upgrade);
+            DravatroSerializer<bool>.Write(ao_OutputStream, lo_Furniture.m_InBox);
             DravatroSerializer<float>.Write(ao_OutputStream, lo_Furniture.m_Color.r);
             DravatroSerializer<float>.Write(ao_OutputStream, lo_Furniture.m_Color.g);
             DravatroSerializer<float>.Write(ao_OutputStream, lo_Furniture.m_Color.b);
@@ -175,6 +177,7 @@ public class ProgressionManager : Singleton<ProgressionManager>
             FurnitureInfo lo_Furniture = SaveGameInfo.m_FurnitureInfo[i];
             DravatroSerializer<bool>.Read(ao_InputStream, ref lo_Furniture.m_Unlock);
             DravatroSerializer<bool>.Read(ao_InputStream, ref lo_Furniture.m_Upgrade);
+            DravatroSerializer<bool>.Read(ao_InputStream, ref lo_Furniture.m_InBox);
             DravatroSerializer<float>.Read(ao_InputStream, ref lo_Furniture.m_Color.r);
             DravatroSerializer<float>.Read(ao_InputStream, ref lo_Furniture.m_Color.g);
             DravatroSerializer<float>.Read(ao_InputStream, ref lo_Furniture.m_Color.b);

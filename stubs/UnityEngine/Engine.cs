@@ -156,7 +156,7 @@ namespace UnityEngine
 
         internal static void Activate(GameObject go)
         {
-            if (!go.m_ActiveSelf) return;
+            if (!go.activeInHierarchy) return;
             foreach (Component c in go.m_Components.ToArray()) if (go.activeInHierarchy) Awaken(c);
             foreach (Transform child in go.transform.m_Children.ToArray()) Activate(child.gameObject);
         }
