@@ -17,9 +17,11 @@ public abstract class HouseTest : GameTest
         Assert.NotNull(Singleton<WindowsManager>.Instance.GetWindow(WindowID.ID.MainMenuWindow));
     }
 
+    /// <summary>Starts a day with every tutorial already seen, so that none opens over it.</summary>
     protected static void StartDay()
     {
         ToMainMenu();
+        foreach (TutorialManager.TutorialData tutorial in Singleton<TutorialManager>.Instance.m_ListTutos) tutorial.m_View = true;
         Press("Click_Play");
         Wait(1);
     }

@@ -49,6 +49,8 @@ public class WindowTests : HouseTest
         StartDay();
         Window hud = Windows.GetWindow(WindowID.ID.HUDWindow);
         TutorialManager tutorials = Singleton<TutorialManager>.Instance;
+        tutorials.GetTutorialData(TutorialManager.TUTORIAL_ID.Days).m_View = false;
+        tutorials.GetTutorialData(TutorialManager.TUTORIAL_ID.Customize).m_View = false;
         tutorials.OpenTutorial(TutorialManager.TUTORIAL_ID.Days);
         tutorials.OpenTutorial(TutorialManager.TUTORIAL_ID.Customize);
         tutorials.OpenTutorial(TutorialManager.TUTORIAL_ID.Days);
