@@ -110,6 +110,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
     {
         SetDefaultResources();
         FetchDataFromServer();
+        Register();
     }
 
     /// <summary>
@@ -128,10 +129,12 @@ public class ResourcesManager : Singleton<ResourcesManager>
     #region SaveGameManager
     public void Register()
     {
+        Singleton<SaveGameManager>.Instance.Register(GetType().ToString(), new RegisteredGameData.Load(LoadGame), new RegisteredGameData.Save(SaveGame), new RegisteredGameData.Reset(ResetData));
     }
 
     public void UnRegister()
     {
+        Singleton<SaveGameManager>.Instance.Unregister(GetType().ToString());
     }
 
     /// <summary>

@@ -40,6 +40,8 @@ namespace UnityEngine
             set { Application.s_PersistentDataPath = value; }
         }
         public static void SetScreen(int width, int height, float dpi) { Screen.s_Width = width; Screen.s_Height = height; Screen.s_Dpi = dpi; }
+        /// <summary>The device's memory in MB and its processor count, as SystemInfo reports them.</summary>
+        public static void SetDevice(int memoryMB, int processors) { SystemInfo.s_SystemMemorySize = memoryMB; SystemInfo.s_ProcessorCount = processors; }
         public static void SetMouse(Vector3 position, bool pressed) { s_MousePosition = position; s_Mouse = pressed; }
         public static void PressKey(KeyCode key) { s_KeyPending = key; }
         /// <summary>A click of the GUI at a point with its origin at the top left, for the next frame.</summary>
@@ -53,6 +55,7 @@ namespace UnityEngine
             s_Time = 0; s_DeltaTime = 0; s_FrameCount = 0; s_Mouse = s_MousePrev = false; ErrorCount = 0;
             s_KeyDown = s_KeyPending = KeyCode.None; s_GuiClick = s_GuiClickPending = null;
             Random.InitState(1);
+            SetDevice(SystemInfo.NormalMemory, SystemInfo.NormalProcessors);
         }
 
         /// <summary>Runs one frame.</summary>
