@@ -47,7 +47,6 @@ public class CharacterBehavior : MonoBehaviour
 
     public int mCharacterIndex;
     public float m_Speed = 10.0f;
-    public float m_KissDistance = 3.0f;
 
     public TrailRenderer oTrailRenderer;
 
@@ -91,6 +90,7 @@ public class CharacterBehavior : MonoBehaviour
     private bool m_Walking;
     private bool m_AccurateDestination;
     private bool m_AtFurniture;
+    private Collider m_DropTarget;
 
     public ActivityManager.Activity CurrentActivity
     {
@@ -289,6 +289,7 @@ public class CharacterBehavior : MonoBehaviour
     {
         Singleton<FabricManager>.Instance.PlaySFX_2D(FabricManagerID.SoundEvent.ui_pl_char_drop);
         m_Walking = Path.Count > 0;
+        FindDropTarget();
         if (m_Walking)
         {
             m_Animator.Play((int)chahuman_Controller.Base.Deplacement);
@@ -322,42 +323,41 @@ public class CharacterBehavior : MonoBehaviour
             m_AtFurniture = true;
             Singleton<ActivityManager>.Instance.EndTask(m_CurrentActivity);
         }
-        else
+        else if (m_DropTarget != null)
         {
-            TakeSafeContent();
-            Kiss();
+            ReachDropTarget();
         }
         AccurateDestination(false);
     }
 
-    private void TakeSafeContent()
+    /// <summary>
+    /// What the path was dropped on: another character to kiss, or the safe to empty.
+    /// </summary>
+    private void FindDropTarget()
     {
         RaycastHit lo_Hit;
-        Ray lo_Ray = new Ray(_transform.position + Vector3.up * 50.0f, Vector3.down);
-        if (Physics.Raycast(lo_Ray, out lo_Hit, 100.0f, 1 << InputManager.s_InteractiveLayer))
-        {
-            SafeBehavior lo_Safe = lo_Hit.collider.transform.parent.parent.GetComponent<SafeBehavior>();
-            if (lo_Safe != null && lo_Safe.CurrentCoin > 0)
-            {
-                lo_Safe.TakeContent();
-            }
-        }
+        Camera lo_Camera = Singleton<InputManager>.Instance.m_DetectionCamera;
+        Ray lo_Ray = lo_Camera.ScreenPointToRay(Singleton<InputManager>.Instance.OnReleaseScreenPos);
+        m_DropTarget = Physics.Raycast(lo_Ray, out lo_Hit, 500.0f, (1 << InputManager.s_PlayerLayer) | (1 << InputManager.s_InteractiveLayer)) ? lo_Hit.collider : null;
     }
 
-    private void Kiss()
+    private void ReachDropTarget()
     {
-        CharacterManager lo_Characters = Singleton<CharacterManager>.Instance;
-        foreach (CharacterBehavior lo_Other in lo_Characters.oCharList)
+        CharacterBehavior lo_Other = m_DropTarget.GetComponent<CharacterBehavior>();
+        SafeBehavior lo_Safe = lo_Other == null ? m_DropTarget.transform.parent.parent.GetComponent<SafeBehavior>() : null;
+        if (lo_Safe != null && lo_Safe.CurrentCoin > 0)
         {
-            if (lo_Other != this && lo_Characters.bCanKiss && Vector3.Distance(lo_Other._transform.position, _transform.position) < m_KissDistance)
-            {
-                lo_Characters.bCanKiss = false;
-                Singleton<GameplayManager>.Instance.m_KissesMaded++;
-                m_Animator.Play((int)chahuman_Controller.Base.Kiss);
-                lo_Other.m_Animator.Play((int)chahuman_Controller.Base.Kiss);
-                Singleton<FabricManager>.Instance.PlaySFX_2D(FabricManagerID.SoundEvent.ui_pl_kiss_bonus01);
-                Singleton<TutorialManager>.Instance.OpenTutorial(TutorialManager.TUTORIAL_ID.FirstKiss);
-            }
+            lo_Safe.TakeContent();
+        }
+        CharacterManager lo_Characters = Singleton<CharacterManager>.Instance;
+        if (lo_Other != null && lo_Other != this && lo_Characters.bCanKiss)
+        {
+            lo_Characters.bCanKiss = false;
+            Singleton<GameplayManager>.Instance.m_KissesMaded++;
+            m_Animator.Play((int)chahuman_Controller.Base.Kiss);
+            lo_Other.m_Animator.Play((int)chahuman_Controller.Base.Kiss);
+            Singleton<FabricManager>.Instance.PlaySFX_2D(FabricManagerID.SoundEvent.ui_pl_kiss_bonus01);
+            Singleton<TutorialManager>.Instance.OpenTutorial(TutorialManager.TUTORIAL_ID.FirstKiss);
         }
     }
 
