@@ -34,11 +34,7 @@ public static class House
         for (int i = 0; i < rgb.Length; i++)
             colors.m_ColorDatas.Add(new ColorManager.ColorData { m_ColorID = (ColorManager.COLORS)i, m_Color = new Color(rgb[i][0], rgb[i][1], rgb[i][2]) });
         Add<UpgradeManager>(managers);
-        HouseLevelManager levels = Add<HouseLevelManager>(managers);
-        levels.m_HouseLevelData = new List<HouseLevelManager.HouseLevelData>
-        {
-            Level(0, 1f, 0), Level(1, 1.1f, 1), Level(2, 1.2f, 1), Level(4, 1.3f, 2), Level(6, 1.5f, 4),
-        };
+        // The tutorials' saved flags are read before the house level opens its tutorial.
         TutorialManager tutorials = Add<TutorialManager>(managers);
         tutorials.m_UseLocalisation = true;
         GameObject tutorialImage = Child(root, "TutorialImage", Vector3.zero);
@@ -46,10 +42,19 @@ public static class House
         tutorials.m_ListTutos = System.Enum.GetValues(typeof(TutorialManager.TUTORIAL_ID)).Cast<TutorialManager.TUTORIAL_ID>()
             .Select(id => new TutorialManager.TutorialData { m_Tuto_ID = id, m_Title = "ID_Tuto_" + id + "_Title", m_Message = "ID_Tuto_" + id, m_Image = tutorialImage,
                 m_ShowInHelp = id != TutorialManager.TUTORIAL_ID.Hello && id != TutorialManager.TUTORIAL_ID.FirstKiss }).ToList();
+        HouseLevelManager levels = Add<HouseLevelManager>(managers);
+        levels.m_HouseLevelData = new List<HouseLevelManager.HouseLevelData>
+        {
+            Level(0, 1f, 0), Level(1, 1.1f, 1), Level(2, 1.2f, 1), Level(4, 1.3f, 2), Level(6, 1.5f, 4),
+        };
         Add<ItemsManager>(managers);
         Add<CharacterManager>(managers);
         Add<Pathfinder>(managers);
-        Add<TimeManager>(managers);
+        TimeManager time = Add<TimeManager>(managers);
+        time.m_PhaseLength = 60f;
+        GameObject lights = Child(root, "Lights", Vector3.zero);
+        time.m_Lightmaps = new[] { "Morning", "Afternoon", "Evening" }.Select(name => Child(lights, name, Vector3.zero)).ToList();
+        foreach (GameObject light in time.m_Lightmaps) light.SetActive(light.name == "Morning");
         Add<FxManager>(managers)._mFxList = new List<Animation>();
 
         // Cameras: the gameplay camera looks east over the house; the UI camera holds the window
