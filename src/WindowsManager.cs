@@ -39,16 +39,10 @@ public class WindowsManager : Singleton<WindowsManager>
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        OpenWindow lo_Top = Input.GetKeyDown(KeyCode.Escape) ? GetTopWindow() : null;
+        if (lo_Top != null)
         {
-            for (int i = m_OpenWindows.Count - 1; i >= 0; --i)
-            {
-                if (m_OpenWindows[i].m_Window != null && m_OpenWindows[i].m_Window.gameObject.activeInHierarchy)
-                {
-                    m_OpenWindows[i].m_Window.gameObject.SendMessage("OnBackButton", SendMessageOptions.DontRequireReceiver);
-                    break;
-                }
-            }
+            lo_Top.m_Window.gameObject.SendMessage("OnBackButton", SendMessageOptions.DontRequireReceiver);
         }
     }
 

@@ -14,9 +14,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public int cullingMask = -1;
-        public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
         float aspect { get { return (float)pixelWidth / pixelHeight; } }
@@ -47,7 +44,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         internal virtual bool Intersect(Ray ray, out float distance) { distance = 0; return false; }
     }
 
@@ -149,7 +145,6 @@ namespace UnityEngine
             s.m_StartTime = Time.time;
             return true;
         }
-        public bool Play() { return clip != null && Play(clip.name); }
         public void PlayQueued(string name) { if (isPlaying) m_Queue.Enqueue(name); else Play(name); }
         public void CrossFade(string name, float fadeLength) { Play(name); }
         public void Stop() { foreach (AnimationState s in m_States.Values) s.m_Playing = false; m_Queue.Clear(); }

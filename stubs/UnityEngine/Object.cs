@@ -30,7 +30,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
         public static void Destroy(Object obj) { if (obj != null) Engine.s_ToDestroy.Add(obj); }
         public static void Destroy(Object obj, float t) { Engine.s_TimedDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -148,7 +147,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-        public string tag { get { return m_GameObject.tag; } }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
@@ -171,7 +169,6 @@ namespace UnityEngine
                 if (mb != null && mb.m_Awoken && gameObject.activeInHierarchy) Engine.CallByName(mb, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -181,7 +178,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Engine.s_Invokes.Add(new Engine.PendingInvoke { m_Target = this, m_Method = methodName, m_Time = Time.time + time }); }
         public void CancelInvoke(string methodName) { Engine.s_Invokes.RemoveAll(i => i.m_Target == this && i.m_Method == methodName); }
         public void CancelInvoke() { Engine.s_Invokes.RemoveAll(i => i.m_Target == this); }
-        public bool IsInvoking(string methodName) { return Engine.s_Invokes.Any(i => i.m_Target == this && i.m_Method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName)
@@ -191,8 +187,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) { foreach (Coroutine c in Engine.s_Coroutines) if (c.m_Owner == this && c.m_MethodName == methodName) c.m_Done = true; }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine c in Engine.s_Coroutines) if (c.m_Owner == this) c.m_Done = true; }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component
@@ -232,7 +226,6 @@ namespace UnityEngine
         }
         static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
-        public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
         public Transform Find(string n)
@@ -260,8 +253,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -269,7 +260,6 @@ namespace UnityEngine
             Vector3 l = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
         }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up); }
         public void LookAt(Transform target) { LookAt(target.position); }
@@ -279,6 +269,5 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
     }
 }
