@@ -354,6 +354,8 @@ public class CharacterBehavior : MonoBehaviour
         {
             lo_Characters.bCanKiss = false;
             Singleton<GameplayManager>.Instance.m_KissesMaded++;
+            Singleton<ProgressionManager>.Instance.Coins += 1;
+            HUDWindow.Instance.CollectMoney(1);
             m_Animator.Play((int)chahuman_Controller.Base.Kiss);
             lo_Other.m_Animator.Play((int)chahuman_Controller.Base.Kiss);
             Singleton<FabricManager>.Instance.PlaySFX_2D(FabricManagerID.SoundEvent.ui_pl_kiss_bonus01);

@@ -141,13 +141,16 @@ public class CharacterTests : HouseTest
     {
         OnlyActivity(ActivityManager.TYPE.Read);
         StartDay();
+        int coins = Singleton<ProgressionManager>.Instance.Coins;
         Commands.Drag(new[] { "Anna", "Ben" });
         Wait(3);
         Assert.Equal(1, Singleton<GameplayManager>.Instance.m_KissesMaded);
+        Assert.Equal(coins + 1, Singleton<ProgressionManager>.Instance.Coins);
         Assert.False(Singleton<CharacterManager>.Instance.bCanKiss);
         Commands.Drag(new[] { "Ben", "Floor", "Anna" });
         Wait(3);
         Assert.Equal(1, Singleton<GameplayManager>.Instance.m_KissesMaded);
+        Assert.Equal(coins + 1, Singleton<ProgressionManager>.Instance.Coins);
         Wait(20);
         Assert.True(Singleton<CharacterManager>.Instance.bCanKiss);
     }

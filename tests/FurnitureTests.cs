@@ -57,6 +57,8 @@ public class FurnitureTests : HouseTest
         Assert.True(Furniture(ItemsManager.TYPE.Sofa_1).IsUpgrade);
         Assert.True(picker.m_4Colors.activeSelf);
         Assert.False(picker.m_3Colors.activeSelf);
+        Assert.False(picker.m_CostUpgrade.gameObject.activeInHierarchy);
+        Assert.False(picker.m_CostUpgrade_Little.gameObject.activeInHierarchy);
         Assert.Equal(Colour(ColorManager.COLORS.Pink), picker.m_ColorsDisplay4[3].m_ColorSprite.color);
         Assert.Equal("frameUnpackOn", picker.m_ColorsDisplay4[3].m_FrameSprite.spriteName);
     }
@@ -94,6 +96,7 @@ public class FurnitureTests : HouseTest
         Commands.Drag(new[] { "Safe" });
         Wait(1);
         SafeUpgradePopup popup = (SafeUpgradePopup)Singleton<WindowsManager>.Instance.GetWindow(WindowID.ID.SafeUpgradePopup);
+        Assert.False(popup.m_MaxLabel.gameObject.activeInHierarchy);
         Press("Click_Upgrade");
         Press("Click_Upgrade");
         Assert.Equal(0, Progression.Coins);
@@ -101,6 +104,8 @@ public class FurnitureTests : HouseTest
         Assert.False(safe.CanUpgrade);
         Assert.False(popup.m_Upgrade.activeSelf);
         Assert.True(popup.m_Maxed.activeSelf);
+        Assert.True(popup.m_MaxLabel.gameObject.activeInHierarchy);
+        Assert.False(popup.m_CostLabel.gameObject.activeInHierarchy);
         Assert.Equal("no button sends Click_Upgrade", Commands.Button("Click_Upgrade"));
     }
 }

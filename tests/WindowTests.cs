@@ -97,6 +97,21 @@ public class WindowTests : HouseTest
     }
 
     [Fact]
+    public void TheBackKeyLeavesTheBetweenPhasePopupOpenAndItsResumeStartsTheAfternoon()
+    {
+        StartDay();
+        Wait(61);
+        Commands.Run(new[] { "key", "escape" });
+        Wait(0.5f);
+        Assert.NotNull(Windows.GetWindow(WindowID.ID.ResultBetweenPopup));
+        Assert.Equal((int)TimeManager.PHASE.MORNING, TimeManager.Instance.CurrentPhase);
+        Press("OnClick_Resume");
+        Wait(0.5f);
+        Assert.Null(Windows.GetWindow(WindowID.ID.ResultBetweenPopup));
+        Assert.Equal((int)TimeManager.PHASE.AFTERNOON, TimeManager.Instance.CurrentPhase);
+    }
+
+    [Fact]
     public void HouseLevelPopupFramesTheCurrentLevel()
     {
         StartDay();
