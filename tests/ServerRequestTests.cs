@@ -51,6 +51,19 @@ public class ServerRequestTests : GameTest
     }
 
     [Fact]
+    public void PlainDataComesBackInTheLayoutOfTheClientsModeAsItsServerIsStarted()
+    {
+        Dictionary<string, object> request = new Dictionary<string, object> { { "name", "Ann" } };
+        foreach (bool binaryMode in new[] { true, false })
+            using (GameServer server = new GameServer(FreePort(), !binaryMode))
+            {
+                var (result, data, calls) = Send(server.Port, request, binaryMode);
+                Assert.Equal(ServerRequestManager.SUCCESS, result);
+                Assert.Equal("Ann", data["name"]);
+            }
+    }
+
+    [Fact]
     public void WithNoServerTheCallbackGetsNoNetAccessAfterTheSetTries()
     {
         ServerRequestManager.Instance.m_MaximumTryCount = 3;
@@ -63,7 +76,7 @@ public class ServerRequestTests : GameTest
     [Fact]
     public void AnErrorIdAboveTheRetryIdIsTriedAgainAndOneAtItIsDelivered()
     {
-        using (GameServer server = new GameServer(FreePort()))
+        using (GameServer server = new GameServer(FreePort(), true))
         {
             var (result, data, calls) = Send(server.Port, new Dictionary<string, object> { { "error_id", RetryId + 1 } }, false);
             Assert.Equal(ServerRequestManager.ERROR, result);

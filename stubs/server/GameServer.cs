@@ -2,8 +2,10 @@
 // 127.0.0.1 only, at the port it is given, and reads a request the way the client builds it: the
 // form "request=<json>", or with "?binary=N" the N bytes of binary parts followed by the JSON,
 // whose "objs" lists each part's name and length ("slen"). It answers {"result":1,"data":<the
-// request's data>}; a request with binary parts gets a 4-byte big-endian JSON length, the JSON
-// with "objs" listing the parts, then the parts as they came.
+// request's data>} in one layout for every request, as the client's mode must match its server:
+// by default the binary layout (the client's default), a 4-byte big-endian JSON length, then the
+// JSON, with "objs" listing the parts and the parts as they came when the request had any; when
+// started for text-mode clients, the plain JSON.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,15 +18,18 @@ using DRAVATRO.MiniJSON;
 public class GameServer : IDisposable
 {
     readonly HttpListener m_Listener = new HttpListener();
+    readonly bool m_TextMode;
     int m_RequestCount;
 
     public int Port { get; private set; }
     /// <summary>The requests answered so far.</summary>
     public int RequestCount { get { return Volatile.Read(ref m_RequestCount); } }
 
-    public GameServer(int port)
+    /// <param name="textMode">Answers plain JSON, for clients that send with binary mode off.</param>
+    public GameServer(int port, bool textMode = false)
     {
         Port = port;
+        m_TextMode = textMode;
         m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         m_Listener.Start();
         Task.Run(Serve);
@@ -70,16 +75,12 @@ public class GameServer : IDisposable
             foreach (Dictionary<string, object> part in (List<object>)request["objs"])
                 objs.Add(new Dictionary<string, object> { { "name", ((string)part["name"]).Replace("binaryref_", "") }, { "slen", part["slen"] } });
             reply["objs"] = objs;
-            byte[] json = Encoding.UTF8.GetBytes(Json.Serialize(reply));
+        }
+        byte[] json = Encoding.UTF8.GetBytes(Json.Serialize(reply));
+        if (!m_TextMode)
             answer.Write(new byte[] { (byte)(json.Length >> 24), (byte)(json.Length >> 16), (byte)(json.Length >> 8), (byte)json.Length }, 0, 4);
-            answer.Write(json, 0, json.Length);
-            answer.Write(bytes, 0, binary);
-        }
-        else
-        {
-            byte[] json = Encoding.UTF8.GetBytes(Json.Serialize(reply));
-            answer.Write(json, 0, json.Length);
-        }
+        answer.Write(json, 0, json.Length);
+        answer.Write(bytes, 0, binary);
         Interlocked.Increment(ref m_RequestCount);
         context.Response.ContentLength64 = answer.Length;
         context.Response.Close(answer.ToArray(), false);
