@@ -39,6 +39,7 @@ public static class Commands
             case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
             case "tap": Drag(new[] { words[1] }); return "";
             case "drag": Drag(words.Skip(1).ToArray()); return "";
+            case "pinch": Pinch(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
             case "button": return Button(words[1]);
             case "key":
                 if (words[1] != "escape") throw new ArgumentException("Unknown key " + words[1]);
@@ -73,6 +74,24 @@ public static class Commands
         }
         Engine.SetMouse(position, false);
         Engine.Step();
+        Engine.Step();
+    }
+
+    /// <summary>
+    /// Puts two fingers on the screen around its middle, moves them apart by the distance in all
+    /// (together when it is negative) over ten frames, then lifts them.
+    /// </summary>
+    public static void Pinch(float distance)
+    {
+        Vector2 middle = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        float start = 100f + Math.Max(0f, -distance) / 2f;
+        for (int i = 0; i <= 10; i++)
+        {
+            Vector2 half = new Vector2(start + distance / 2f * i / 10f, 0);
+            Engine.SetTouches(middle - half, middle + half);
+            Engine.Step();
+        }
+        Engine.SetTouches();
         Engine.Step();
     }
 
@@ -114,6 +133,7 @@ public static class Commands
         s.AppendLine("coins: " + Singleton<ProgressionManager>.Instance.Coins);
         s.AppendLine("day: " + (Singleton<GameplayManager>.Instance.IsGameStart ? ((TimeManager.PHASE)Singleton<TimeManager>.Instance.CurrentPhase).ToString() : "not started")
             + (Singleton<GameplayManager>.Instance.IsGamePaused ? " (paused)" : ""));
+        s.AppendLine("field of view: " + Singleton<GameplayManager>.Instance.m_GameplayCam.GetComponent<Camera>().fieldOfView.ToString("0.0", CultureInfo.InvariantCulture));
         Window[] windows = OpenWindows();
         s.AppendLine("windows: " + string.Join(", ", windows.Select(w => w.name)));
         if (windows.Length > 0)

@@ -137,6 +137,25 @@ public class CharacterTests : HouseTest
     }
 
     [Fact]
+    public void APinchZoomsInAndOutWithinTheCameraLimitsAndADragStillMovesACharacterAfterIt()
+    {
+        StartDay();
+        CameraManager manager = Singleton<CameraManager>.Instance;
+        Camera camera = manager.GetComponent<Camera>();
+        Assert.Equal(60f, camera.fieldOfView);
+        Commands.Pinch(300);
+        Assert.Equal(manager.mMinFOV, camera.fieldOfView);
+        Commands.Pinch(-300);
+        Assert.True(camera.fieldOfView > 60f);
+        Commands.Pinch(-300);
+        Assert.Equal(manager.mMaxFOV, camera.fieldOfView);
+        Vector3 start = Anna.transform.position;
+        Commands.Drag(new[] { "Anna", "Floor" });
+        Wait(3);
+        Assert.NotEqual(start, Anna.transform.position);
+    }
+
+    [Fact]
     public void ASecondKissWithinTheCooldownDoesNotCount()
     {
         OnlyActivity(ActivityManager.TYPE.Read);

@@ -28,6 +28,7 @@ namespace UnityEngine
         internal static int s_FrameCount;
         internal static bool s_Mouse, s_MousePrev;
         internal static Vector3 s_MousePosition;
+        internal static Vector2[] s_Touches = new Vector2[0], s_TouchesPrev = new Vector2[0];
         internal static KeyCode s_KeyDown = KeyCode.None, s_KeyPending = KeyCode.None;
         internal static Vector2? s_GuiClick, s_GuiClickPending;
         /// <summary>The labels that OnGUI drew in the last frame.</summary>
@@ -44,6 +45,8 @@ namespace UnityEngine
         /// <summary>The device's memory in MB and its processor count, as SystemInfo reports them.</summary>
         public static void SetDevice(int memoryMB, int processors) { SystemInfo.s_SystemMemorySize = memoryMB; SystemInfo.s_ProcessorCount = processors; }
         public static void SetMouse(Vector3 position, bool pressed) { s_MousePosition = position; s_Mouse = pressed; }
+        /// <summary>The fingers on the screen, in finger order, until set again; none lifts them all.</summary>
+        public static void SetTouches(params Vector2[] positions) { s_Touches = (Vector2[])positions.Clone(); }
         public static void PressKey(KeyCode key) { s_KeyPending = key; }
         /// <summary>A click of the GUI at a point with its origin at the top left, for the next frame.</summary>
         public static void ClickGUI(Vector2 point) { s_GuiClickPending = point; }
@@ -54,6 +57,7 @@ namespace UnityEngine
             foreach (GameObject go in s_Objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             s_Objects.Clear(); s_ToDestroy.Clear(); s_TimedDestroy.Clear(); s_Coroutines.Clear(); s_Invokes.Clear();
             s_Time = 0; s_DeltaTime = 0; s_FrameCount = 0; s_Mouse = s_MousePrev = false; ErrorCount = 0;
+            s_Touches = s_TouchesPrev = new Vector2[0];
             s_KeyDown = s_KeyPending = KeyCode.None; s_GuiClick = s_GuiClickPending = null;
             Random.InitState(1);
             SetDevice(SystemInfo.NormalMemory, SystemInfo.NormalProcessors);
@@ -82,6 +86,7 @@ namespace UnityEngine
             GuiLabels.Clear();
             ForEachBehaviour("OnGUI");
             s_MousePrev = s_Mouse;
+            s_TouchesPrev = s_Touches;
             foreach (KeyValuePair<Object, float> d in s_TimedDestroy.Where(d => d.Value <= s_Time).ToList()) { s_TimedDestroy.Remove(d); Object.Destroy(d.Key); }
             while (s_ToDestroy.Count > 0)
             {
@@ -270,8 +275,14 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && Engine.s_Mouse; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.s_Mouse && !Engine.s_MousePrev; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && !Engine.s_Mouse && Engine.s_MousePrev; }
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
+        public static int touchCount { get { return Engine.s_Touches.Length; } }
+        /// <summary>A finger's position and its move since the last frame.</summary>
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
+            Vector2 position = Engine.s_Touches[index];
+            return new Touch { position = position, deltaPosition = index < Engine.s_TouchesPrev.Length ? position - Engine.s_TouchesPrev[index] : Vector2.zero };
+        }
         public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && Engine.s_KeyDown == key; }
     }
 
