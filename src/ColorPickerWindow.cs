@@ -131,7 +131,7 @@ public class ColorPickerWindow : AnimWindow
 
 	public void Click_Color03()
 	{
-		FabricManager.Instance.PlaySFX_2D(FabricManagerID.SoundEvent.ui_pl_clic);
+		FabricManager.Instance.PlaySFX_2D(FabricManagerID.SoundEvent.ui_pl_buy);
 
 		BuyColor(3);
 	}

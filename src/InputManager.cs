@@ -86,7 +86,7 @@ public class InputManager : Singleton<InputManager>
                 SendInput(InputType.Hold, s_OnClickMaskHold);
                 m_OnHoldScreenPos = Input.mousePosition;
             }
-            else if ((Input.GetMouseButtonUp(0) || Input.touchCount < 2))
+            else if ((Input.GetMouseButtonUp(0) || Input.touchCount < 2) && m_Pressed)
             {
                 m_OnReleaseScreenPos = Input.mousePosition;
                 m_Pressed = false;
@@ -94,6 +94,11 @@ public class InputManager : Singleton<InputManager>
             }
             if (Input.touchCount >= 2)
             {
+                // A second finger ends a character's drag as a release would, before the pinch.
+                if (m_OnClickLayer == s_PlayerLayer && Singleton<GameplayManager>.Instance.IsGameStart)
+                {
+                    ForceRelease();
+                }
                 m_Pressed = false;
                 m_OnClickLayer = -1;
                 m_FurnitureBehavior = null;
@@ -115,10 +120,11 @@ public class InputManager : Singleton<InputManager>
         RaycastHit hit;
         bool bCastHit = Physics.Raycast(ray, out hit, s_RaycastLenght, i_Mask);
 
-        if (bCastHit)
+        // A release is handled even where the ray hits nothing, as it needs no hit.
+        if (bCastHit || i_InputType == InputType.Release)
         {
             Collider hitCollider = hit.collider;
-            int objectLayer = hitCollider.gameObject.layer;
+            int objectLayer = bCastHit ? hitCollider.gameObject.layer : -1;
             
             if (i_InputType == InputType.Click)
             {

@@ -207,8 +207,6 @@ public class MenuButton : MonoBehaviour
         {
             InputManager.Instance.m_HotControl = pressed;
 
-            m_ButtonDown = (pressed == true) ? this : null;
-
             foreach (WidgetDelegate w in m_Widgets)
             {
                 if (w.m_ColorAffected)
@@ -273,6 +271,9 @@ public class MenuButton : MonoBehaviour
                     }
                 }
             }
+
+            // Set after the check above, which must see the button already held.
+            m_ButtonDown = (pressed == true) ? this : null;
         }
         else
         {

@@ -29,6 +29,7 @@ public class NeedBubble : MonoBehaviour
 	
 	// Animation
 	private Animation m_Animation;
+	private bool m_Removing = false;
 	
 	private CharacterBehavior m_Character;
 	private ItemsManager.TYPE m_NeedType;
@@ -67,12 +68,13 @@ public class NeedBubble : MonoBehaviour
 	public void Remove() 
 	{
 		m_Animation.Play("NeedBubbleOUT");
+		m_Removing = true;
 		Invoke("DestroyObject", 2);
 	}
 	
 	void Update()
 	{
-		if (m_Animation.IsPlaying("NeedBubbleOUT") == true)
+		if (m_Removing == true)
 		{
 			// Animation complete ?
 			if(m_Animation.isPlaying == false)

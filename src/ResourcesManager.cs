@@ -263,6 +263,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
 
         yield return bundle;
 
+        --m_OpenedBundle[i_BundleName].m_InscriptionQty;
         if (i_Success != null)
         {
             if (bundle.error == null && bundle.assetBundle != null)
@@ -298,6 +299,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
         else
         {
             OpenedBundle bundle = new OpenedBundle(i_Name, i_Version);
+            bundle.m_InscriptionQty++;
             m_OpenedBundle.Add(i_Name, bundle);
 
             if (m_OpenedBundle.Count == 1)
@@ -317,7 +319,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
 
             foreach (KeyValuePair<string, OpenedBundle> kvp in m_OpenedBundle)
             {
-                if (kvp.Value.m_TimeToClose <= Time.realtimeSinceStartup)
+                if (kvp.Value.m_TimeToClose <= Time.realtimeSinceStartup && kvp.Value.m_InscriptionQty == 0)
                 {
                     kvp.Value.m_Bundle.Dispose();
                     m_OpenedBundle.Remove(kvp.Key);

@@ -111,7 +111,7 @@ public class ResultPopup : AnimWindow
 			
 			m_CoinsBonusLabel.text = "+" + diff.ToString ();
 
-			m_TotalCoins = (int)(Singleton<GameplayManager>.Instance.m_CoinsCollected*bonus);
+			m_TotalCoins += diff;
 		}
 
 		base.OnFadeInComplete ();

@@ -164,7 +164,7 @@ public class SaveGameManager : Singleton<SaveGameManager>
             FileStream lo_SaveGameFile = null;
             try
             {
-                lo_SaveGameFile = new FileStream(ls_Savefile, FileMode.Create);
+                lo_SaveGameFile = new FileStream(ls_Savefile + ".tmp", FileMode.Create);
             }
             catch (Exception ex)
             {
@@ -176,6 +176,9 @@ public class SaveGameManager : Singleton<SaveGameManager>
             {
                 ao_Output.Seek(0, SeekOrigin.Begin);
                 DataTransform.Encrypt(ao_Output, lo_SaveGameFile);
+                lo_SaveGameFile.Close();
+                // The previous save is replaced only once the new one is whole.
+                File.Move(ls_Savefile + ".tmp", ls_Savefile, true);
             }
             catch (Exception ex)
             {

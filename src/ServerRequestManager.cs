@@ -300,8 +300,6 @@ public class ServerRequestManager : Singleton<ServerRequestManager>
 			foreach (object lo_Key in lo_Hashtable.Keys)
 			{
 				object lo_Current = ReplaceHashtables(lo_Hashtable[lo_Key]);
-				if (lo_Current == null)
-					return null;
 				lo_Dictionary.Add(lo_Key, lo_Current);
 			}
 			ao_Data = lo_Dictionary;
@@ -318,7 +316,7 @@ public class ServerRequestManager : Singleton<ServerRequestManager>
 		{
 			// A dictionary cannot be changed while its keys are being enumerated, so after each
 			// replacement the enumeration stops and starts again. It ends once a full pass finds
-			// every value returned unchanged by reference.
+			// every value returned unchanged; Equals, as a value type is boxed anew on each read.
 			bool	lb_Loop = false;
 			IDictionary lo_IDictionary = (IDictionary)ao_Data;
 			do
@@ -327,7 +325,7 @@ public class ServerRequestManager : Singleton<ServerRequestManager>
 				foreach (object lo_Key in lo_IDictionary.Keys)
 				{
 					object lo_NewValue = ReplaceHashtables(lo_IDictionary[lo_Key]);
-					if (lo_NewValue != lo_IDictionary[lo_Key])
+					if (!Equals(lo_NewValue, lo_IDictionary[lo_Key]))
 					{
 						lo_IDictionary[lo_Key] = lo_NewValue;
 						lb_Loop = true;
@@ -535,7 +533,7 @@ public class ServerRequestManager : Singleton<ServerRequestManager>
 							{
 								byte[] lo_JSONData = new byte[li_JSONLength];
 								lo_Stream.Read(lo_JSONData, 0, lo_JSONData.Length);
-								lo_Data = (Dictionary<string, object>)Json.Deserialize(System.Text.Encoding.UTF8.GetString(lo_JSONData));
+								lo_Data = Json.Deserialize(System.Text.Encoding.UTF8.GetString(lo_JSONData)) as Dictionary<string, object>;
 								// Binary parts start right after the JSON; it stays -1 in text
 								// mode, so "objs" is then ignored.
 								li_BinaryIndex = (int)lo_Stream.Position;
@@ -543,7 +541,7 @@ public class ServerRequestManager : Singleton<ServerRequestManager>
 						}
 					}
 					else
-						lo_Data = (Dictionary<string, object>)Json.Deserialize(m_CurrentWebRequest.text);
+						lo_Data = Json.Deserialize(m_CurrentWebRequest.text) as Dictionary<string, object>;
 					// Covers both a reply that is not a JSON object and a bad length header.
 					if (lo_Data == null)
 					{
@@ -565,7 +563,7 @@ public class ServerRequestManager : Singleton<ServerRequestManager>
 								lo_BinaryDataNameList.Add((string)lo_BinaryPartInfo["name"]);
 								int li_Len = int.Parse((string)lo_BinaryPartInfo["slen"]);
 								// A part that falls outside the reply throws, and the outer catch
-								// logs it; the request is then removed without any callback.
+								// counts it as a failed try.
 								if (li_Len < 0 || li_Current < 0 || li_Current > li_ResponseLength || li_Len > li_ResponseLength - li_Current)
 									throw new FormatException("Binary part length out of range");
 								byte[] lo_Bytes = new byte[li_Len];
@@ -643,8 +641,15 @@ public class ServerRequestManager : Singleton<ServerRequestManager>
 			}
 			catch (Exception lo_Exception)
 			{
-				// Any exception while decoding ends this request without a callback or a retry.
+				// An exception while decoding counts as a failed try, so the callback gets the error
+				// once the tries run out; one thrown by Retry's own final callback (m_SendingRequest
+				// already cleared) ends the request.
 				Debug.LogError("ServerRequestManager decode server response: " + lo_Exception.Message);
+				if (m_SendingRequest)
+				{
+					Retry(CLT_ERROR_JSONDECODE_ERROR, "Failed to decode server response: " + lo_Exception.Message);
+					lb_Retried = true;
+				}
 			}
 			// A request that was retried stays at the head of the queue; otherwise it is removed
 			// and the next request can start.

@@ -35,7 +35,8 @@ public class SubstanceManager : MonoBehaviour {
 		if( m_Substance == null )
 			return;
 		
-		m_Properties = m_Substance.GetProceduralPropertyDescriptions();
+		// Only the colour properties are kept, as the sliders read and write a colour.
+		m_Properties = System.Array.FindAll( m_Substance.GetProceduralPropertyDescriptions(), p => p.type == ProceduralPropertyType.Color3 || p.type == ProceduralPropertyType.Color4 );
 		// Seeds the sliders with the first property's current colour.
 		m_Color = m_Substance.GetProceduralColor( m_Properties[m_PropertyIndex].name );
 	}

@@ -10,10 +10,10 @@ using UnityEngine;
 public class Timer
 {
     /// <summary>
-    /// Holds the Time.time at which the current run began; a value of 0 also means not running,
-    /// which is what isRunning tests.
+    /// Holds the Time.time at which the current run began; a value of -1 means not running, which
+    /// is what isRunning tests, so a run can begin at time 0.
     /// </summary>
-    float timeSnapshot;
+    float timeSnapshot = -1.0f;
     /// <summary>
     /// Seconds banked by earlier runs; pause adds to it, and only stop clears it.
     /// </summary>
@@ -54,7 +54,7 @@ public class Timer
         // elapsedTime must be read before the snapshot is cleared, or the running part would be
         // lost; e.g. with buffer 2, started at 10 and paused at 13, the buffer becomes 5.
         timeBuffer = elapsedTime;
-        timeSnapshot = 0.0f;
+        timeSnapshot = -1.0f;
         return elapsedTime;
     }
 
@@ -67,7 +67,7 @@ public class Timer
         if (activate)
         {
             timeBuffer = elapsedTime;
-            timeSnapshot = 0.0f;
+            timeSnapshot = -1.0f;
         }
         return elapsedTime;
     }
@@ -78,7 +78,7 @@ public class Timer
     public float stop()
     {
         timeBuffer = 0.0f;
-        timeSnapshot = 0.0f;
+        timeSnapshot = -1.0f;
         return elapsedTime;
     }
 
@@ -91,7 +91,7 @@ public class Timer
         if (activate)
         {
             timeBuffer = 0.0f;
-            timeSnapshot = 0.0f;
+            timeSnapshot = -1.0f;
         }
         return elapsedTime;
     }
@@ -126,7 +126,7 @@ public class Timer
     /// </summary>
     public bool isRunning()
     {
-        return timeSnapshot != 0.0f;
+        return timeSnapshot != -1.0f;
     }
 
     /// <summary>

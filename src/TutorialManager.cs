@@ -126,7 +126,7 @@ public class TutorialManager : Singleton<TutorialManager>
 
 	public void OpenTutorial(TUTORIAL_ID _id)
 	{
-		// Ids already seen are ignored; an id not yet shown can be queued more than once.
+		// Ids already seen or already queued are ignored.
 		if(GetTutorialData(_id).m_View == false)
 		{
 			if(TutorialOpen == false)
@@ -143,7 +143,10 @@ public class TutorialManager : Singleton<TutorialManager>
 				{
 					m_TutorialToOpen = new List<TUTORIAL_ID>();
 				}
-				m_TutorialToOpen.Add(_id);
+				if(!m_TutorialToOpen.Contains(_id))
+				{
+					m_TutorialToOpen.Add(_id);
+				}
 			}
 		}
 	}

@@ -153,6 +153,28 @@ public class CharacterTests : HouseTest
         Commands.Drag(new[] { "Anna", "Floor" });
         Wait(3);
         Assert.NotEqual(start, Anna.transform.position);
+
+        // A second finger, or a release where the ray hits nothing, ends the drag as a release.
+        Vector3 nothing = new Vector3(Screen.width / 2f, Screen.height - 5f, 0);
+        foreach (bool secondFinger in new[] { true, false })
+        {
+            start = Anna.transform.position;
+            Vector3 from = camera.WorldToScreenPoint(start + Vector3.up * 2f), to = camera.WorldToScreenPoint(start + new Vector3(0, 0, 8f));
+            for (int i = 0; i <= 10; i++)
+            {
+                Engine.SetMouse(Vector3.Lerp(from, to, i / 10f), true);
+                Engine.Step();
+            }
+            if (secondFinger) Engine.SetTouches(new Vector2(to.x, to.y), new Vector2(to.x + 100f, to.y));
+            else Engine.SetMouse(nothing, true);
+            Engine.Step();
+            Engine.SetTouches();
+            Engine.SetMouse(nothing, false);
+            Engine.Step();
+            Assert.Equal(InputManager.s_PlayerLayer, Anna.gameObject.layer);
+            Wait(3);
+            Assert.NotEqual(start, Anna.transform.position);
+        }
     }
 
     [Fact]

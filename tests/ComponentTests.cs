@@ -23,7 +23,7 @@ public class ComponentTests : GameTest
     [Fact]
     public void TheDebugGuiRebuildsCyclesAndColoursTheProceduralMaterialAndShowsTheFrameRate()
     {
-        ProceduralMaterial substance = new ProceduralMaterial { m_ColorProperties = new[] { "Wood", "Fabric" } };
+        ProceduralMaterial substance = new ProceduralMaterial { m_ColorProperties = new[] { "Wood", "Fabric" }, m_FloatProperties = new[] { "Gloss" } };
         GameObject go = new GameObject("Sofa");
         go.AddComponent<MeshRenderer>().sharedMaterial = substance;
         go.AddComponent<SubstanceManager>().m_Renderer = go.GetComponent<Renderer>();
@@ -48,6 +48,9 @@ public class ComponentTests : GameTest
         Engine.Step();
         Assert.Equal(new Color(1f, 0.5f, 1f, 1f), substance.GetProceduralColor("Fabric"));
         Assert.Equal(Color.white, substance.GetProceduralColor("Wood"));
+        Engine.ClickGUI(new Vector2(30, 80));
+        Engine.Step();
+        Assert.Contains("Current property : Wood", Engine.GuiLabels);
     }
 
     class Receiver : MonoBehaviour

@@ -80,9 +80,10 @@ public class ProgressionTests : HouseTest
         Window result = Windows.GetWindow(WindowID.ID.ResultPopup);
         Assert.Equal(1, ends);
         Wait(3);
-        // With a house bonus the count is the day's 30 coins with the level 1 bonus of 10%.
+        // With a house bonus the count is the day's 2 kisses and 30 coins, and the level 1 bonus
+        // of 10% on the coins.
         Assert.Equal("+3", Label(result, "m_CoinsBonusLabel"));
-        Assert.Equal("33", Label(result, "m_Coins"));
+        Assert.Equal("35", Label(result, "m_Coins"));
         Assert.Equal(133, Progression.Coins);
         Assert.Null(Windows.GetWindow(WindowID.ID.ResultBetweenPopup));
 

@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -15,12 +20,13 @@ public class ResourceTests : GameTest
         Engine.Step();
     }
 
-    static string Load(string category, string name)
+    static string Load(string category, string name, bool forceClose = false)
     {
         bool done = false;
         string text = null;
-        Data.Load(category, name, typeof(TextAsset), (id, resource) => { done = true; text = resource is TextAsset ? ((TextAsset)resource).text : null; }, "load");
+        Data.Load(category, name, typeof(TextAsset), (id, resource) => { done = true; text = resource is TextAsset ? ((TextAsset)resource).text : null; }, "load", forceClose);
         TestHelpers.StepUntil(() => done);
+        Engine.Step();
         return text;
     }
 
@@ -47,7 +53,50 @@ public class ResourceTests : GameTest
             Assert.Equal("paper from the bundle", Load("Walls", "Paper"));
             Assert.True(ResourcesManager.Instance.Add("Walls_Paper", "file:///nowhere.bundle", 3));
             Assert.Null(Load("Walls", "Paper"));
+
+            // A bundle closed by force, after a load or a preload, is read afresh by the next load.
+            string doors = new Uri(Path.Combine(SaveFolder, "doors.bundle")).AbsoluteUri;
+            File.WriteAllText(new Uri(doors).LocalPath, "{\"Doors_Oak\": \"one\"}");
+            ResourcesManager.Instance.Add("Doors_Oak", doors, 1);
+            Assert.Equal("one", Load("Doors", "Oak", true));
+            File.WriteAllText(new Uri(doors).LocalPath, "{\"Doors_Oak\": \"two\"}");
+            bool preloaded = false;
+            ResourcesManager.Instance.PreLoadBundle(doors, 1, (bundleName, success) => preloaded = success);
+            TestHelpers.StepUntil(() => preloaded);
+            Assert.Equal("two", Load("Doors", "Oak", true));
+            File.WriteAllText(new Uri(doors).LocalPath, "{\"Doors_Oak\": \"three\"}");
+            Assert.Equal("three", Load("Doors", "Oak"));
         }
+    }
+
+    [Fact]
+    public void ABundleThatTakesLongerThanItsOpenTimeStaysOpenUntilItsLoadEnds()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        ManualResetEventSlim answer = new ManualResetEventSlim();
+        Task server = Task.Run(() =>
+        {
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                client.GetStream().Read(new byte[4096], 0, 4096);
+                answer.Wait();
+                byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 25\r\nConnection: close\r\n\r\n{\"Doors_Oak\": \"slow oak\"}");
+                client.GetStream().Write(reply, 0, reply.Length);
+            }
+        });
+        NewManagers();
+        ResourcesManager.Instance.Add("Doors_Oak", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/doors", 1);
+        string text = null;
+        Data.Load("Doors", "Oak", typeof(TextAsset), (id, resource) => text = ((TextAsset)resource).text, "load");
+        Wait(12);
+        answer.Set();
+        TestHelpers.StepUntil(() => text != null);
+        Wait(1);
+        Assert.Equal("slow oak", text);
+        Assert.Equal(0, Engine.ErrorCount);
+        server.Wait();
+        listener.Stop();
     }
 
     static Transform[] Copies(string name)

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
@@ -61,6 +62,15 @@ public class ServerRequestTests : GameTest
                 Assert.Equal(ServerRequestManager.SUCCESS, result);
                 Assert.Equal("Ann", data["name"]);
             }
+
+        // A hashtable with an empty entry and a dictionary of numbers are sent whole.
+        using (GameServer server = new GameServer(FreePort()))
+        {
+            Dictionary<string, object> data = Send(server.Port, new Hashtable { { "name", "Ann" }, { "note", null } }).data;
+            Assert.Equal("Ann", data["name"]);
+            Assert.Null(data["note"]);
+            Assert.Equal(30L, Send(server.Port, new Dictionary<string, int> { { "age", 30 } }).data["age"]);
+        }
     }
 
     [Fact]
@@ -88,6 +98,13 @@ public class ServerRequestTests : GameTest
             Assert.Equal(ServerRequestManager.SUCCESS, result);
             Assert.Equal(RetryId, data[ServerRequestManager.KEY_ERROR_ID].ResultToInt());
             Assert.Equal(ServerRequestManager.Instance.m_MaximumTryCount + 1, server.RequestCount);
+
+            // A reply that fails to decode is tried again, then reported to the callback.
+            (result, data, calls) = Send(server.Port, new Dictionary<string, object> { { "error_id", "none" } }, false);
+            Assert.Equal(ServerRequestManager.ERROR, result);
+            Assert.Equal(1, calls);
+            Assert.Equal((int)ServerRequestManager.CLT_ERROR_JSONDECODE_ERROR, data[ServerRequestManager.KEY_ERROR_ID].ResultToInt());
+            Assert.Equal(2 * ServerRequestManager.Instance.m_MaximumTryCount + 1, server.RequestCount);
         }
     }
 }

@@ -7,7 +7,10 @@ public class TimerTests : GameTest
     [Fact]
     public void StartPauseResumeStopAndRestartFollowTheClock()
     {
+        Timer first = new Timer();
+        first.start();
         Wait(1);
+        Assert.Equal(1f, first.elapsedTime, Precision);
         Timer timer = new Timer();
         Assert.False(timer.isRunning());
         timer.start();

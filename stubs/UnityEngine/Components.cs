@@ -172,18 +172,26 @@ namespace UnityEngine
         internal virtual Material Copy() { return new Material { name = name + " (Instance)", color = color, renderQueue = renderQueue, shader = shader }; }
     }
 
+    public enum ProceduralPropertyType { Float, Color3, Color4 }
+
     public class ProceduralPropertyDescription
     {
         public string name;
+        public ProceduralPropertyType type;
     }
 
-    /// <summary>A procedural material: named colour inputs and a count of texture rebuilds.</summary>
+    /// <summary>A procedural material: named colour and number inputs, colours first, and a count of texture rebuilds.</summary>
     public class ProceduralMaterial : Material
     {
         public string[] m_ColorProperties = new string[0];
+        public string[] m_FloatProperties = new string[0];
         public int m_RebuildCount;
         readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-        public ProceduralPropertyDescription[] GetProceduralPropertyDescriptions() { return m_ColorProperties.Select(n => new ProceduralPropertyDescription { name = n }).ToArray(); }
+        public ProceduralPropertyDescription[] GetProceduralPropertyDescriptions()
+        {
+            return m_ColorProperties.Select(n => new ProceduralPropertyDescription { name = n, type = ProceduralPropertyType.Color4 })
+                .Concat(m_FloatProperties.Select(n => new ProceduralPropertyDescription { name = n, type = ProceduralPropertyType.Float })).ToArray();
+        }
         public Color GetProceduralColor(string inputName) { Color c; return m_Colors.TryGetValue(inputName, out c) ? c : Color.white; }
         public void SetProceduralColor(string inputName, Color value) { m_Colors[inputName] = value; }
         public void RebuildTextures() { m_RebuildCount++; }
