@@ -55,16 +55,16 @@ public class ResourceTests : GameTest
             Assert.Null(Load("Walls", "Paper"));
 
             // A bundle closed by force, after a load or a preload, is read afresh by the next load.
-            string doors = new Uri(Path.Combine(SaveFolder, "doors.bundle")).AbsoluteUri;
-            File.WriteAllText(new Uri(doors).LocalPath, "{\"Doors_Oak\": \"one\"}");
+            string doorsFile = Path.Combine(SaveFolder, "doors.bundle"), doors = new Uri(doorsFile).AbsoluteUri;
+            File.WriteAllText(doorsFile, "{\"Doors_Oak\": \"one\"}");
             ResourcesManager.Instance.Add("Doors_Oak", doors, 1);
             Assert.Equal("one", Load("Doors", "Oak", true));
-            File.WriteAllText(new Uri(doors).LocalPath, "{\"Doors_Oak\": \"two\"}");
+            File.WriteAllText(doorsFile, "{\"Doors_Oak\": \"two\"}");
             bool preloaded = false;
             ResourcesManager.Instance.PreLoadBundle(doors, 1, (bundleName, success) => preloaded = success);
             TestHelpers.StepUntil(() => preloaded);
             Assert.Equal("two", Load("Doors", "Oak", true));
-            File.WriteAllText(new Uri(doors).LocalPath, "{\"Doors_Oak\": \"three\"}");
+            File.WriteAllText(doorsFile, "{\"Doors_Oak\": \"three\"}");
             Assert.Equal("three", Load("Doors", "Oak"));
         }
     }
