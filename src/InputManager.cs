@@ -110,6 +110,7 @@ public class InputManager : Singleton<InputManager>
 
     public void ForceRelease()
     {
+        m_OnReleaseScreenPos = Input.mousePosition;
         m_Pressed = false;
         SendInput(InputType.Release, s_OnClickMask);
     }

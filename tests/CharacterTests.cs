@@ -154,7 +154,9 @@ public class CharacterTests : HouseTest
         Wait(3);
         Assert.NotEqual(start, Anna.transform.position);
 
-        // A second finger, or a release where the ray hits nothing, ends the drag as a release.
+        // A second finger, or a release where the ray hits nothing, ends the drag as a release,
+        // dropped where it ends and not where the last release was: a tap on Ben.
+        Commands.Drag(new[] { "Ben" });
         Vector3 nothing = new Vector3(Screen.width / 2f, Screen.height - 5f, 0);
         foreach (bool secondFinger in new[] { true, false })
         {
@@ -175,6 +177,7 @@ public class CharacterTests : HouseTest
             Wait(3);
             Assert.NotEqual(start, Anna.transform.position);
         }
+        Assert.Equal(0, Singleton<GameplayManager>.Instance.m_KissesMaded);
     }
 
     [Fact]
