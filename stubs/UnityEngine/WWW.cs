@@ -68,18 +68,15 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
-        readonly string m_Json;
-        internal AssetBundle(string json) { using (JsonDocument.Parse(json)) { } m_Json = json; }
+        readonly JsonElement m_Root;
+        internal AssetBundle(string json) { using (JsonDocument doc = JsonDocument.Parse(json)) m_Root = doc.RootElement.Clone(); }
 
         public Object LoadAsset(string name, Type type)
         {
-            using (JsonDocument doc = JsonDocument.Parse(m_Json))
-            {
-                JsonElement e;
-                if (!doc.RootElement.TryGetProperty(name, out e)) return null;
-                if (e.ValueKind == JsonValueKind.String) return new TextAsset { name = name, text = e.GetString() };
-                return ViewBuilder.Build(e.GetRawText());
-            }
+            JsonElement e;
+            if (!m_Root.TryGetProperty(name, out e)) return null;
+            if (e.ValueKind == JsonValueKind.String) return new TextAsset { name = name, text = e.GetString() };
+            return ViewBuilder.Build(e.GetRawText());
         }
     }
 
