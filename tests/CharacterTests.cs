@@ -127,9 +127,7 @@ public class CharacterTests : HouseTest
         Assert.True(Anna.m_Tops[2].activeSelf);
         Press("OnClick_OK");
 
-        Engine.Reset();
-        Engine.PersistentDataPath = SaveFolder;
-        House.Build();
+        Restart();
         Assert.Equal(1, Singleton<ProgressionManager>.Instance.GetCharacterInfo(0).m_Hair);
         Assert.True(Anna.m_Hairs[1].activeSelf);
         Assert.False(Anna.m_Hairs[0].activeSelf);

@@ -12,6 +12,12 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        ClearScene();
+    }
+
+    /// <summary>Destroys every object and starts the clock again; the save folder stays, as on a restart.</summary>
+    protected void ClearScene()
+    {
         Engine.Reset();
         Engine.PersistentDataPath = SaveFolder;
     }

@@ -10,6 +10,13 @@ public abstract class HouseTest : GameTest
         House.Build();
     }
 
+    /// <summary>Starts the game again on the same save folder.</summary>
+    protected void Restart()
+    {
+        ClearScene();
+        House.Build();
+    }
+
     /// <summary>Waits through the loading window and the camera intro to the main menu.</summary>
     protected static void ToMainMenu()
     {

@@ -15,13 +15,6 @@ public class ProgressionTests : HouseTest
         Singleton<TutorialManager>.Instance.m_ListTutos.ForEach(t => t.m_View = true);
     }
 
-    void Restart()
-    {
-        Engine.Reset();
-        Engine.PersistentDataPath = SaveFolder;
-        House.Build();
-    }
-
     [Fact]
     public void CoinsABoughtColourAndAnUpgradeSurviveARestart()
     {

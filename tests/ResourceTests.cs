@@ -47,8 +47,7 @@ public class ResourceTests : GameTest
             Assert.False(ResourcesManager.Instance.Add("Walls_Paper", "file:///nowhere.bundle", 2));
             Singleton<SaveGameManager>.Instance.SaveAllSaveGame();
 
-            Engine.Reset();
-            Engine.PersistentDataPath = SaveFolder;
+            ClearScene();
             NewManagers();
             Assert.Equal("paper from the bundle", Load("Walls", "Paper"));
             Assert.True(ResourcesManager.Instance.Add("Walls_Paper", "file:///nowhere.bundle", 3));

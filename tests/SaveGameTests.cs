@@ -26,14 +26,12 @@ public class SaveGameTests : GameTest
         string file = Path.Combine(SaveFolder, "savegame", "TutorialManager.svg");
         Assert.DoesNotContain("TutorialManager", File.ReadAllText(file));
 
-        Engine.Reset();
-        Engine.PersistentDataPath = SaveFolder;
+        ClearScene();
         TutorialManager restarted = NewTutorials();
         Assert.True(restarted.GetTutorialData(TutorialManager.TUTORIAL_ID.Hello).m_View);
         Assert.False(restarted.GetTutorialData(TutorialManager.TUTORIAL_ID.First_Day).m_View);
 
-        Engine.Reset();
-        Engine.PersistentDataPath = SaveFolder;
+        ClearScene();
         File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
         TutorialManager reset = NewTutorials();
         Assert.False(reset.GetTutorialData(TutorialManager.TUTORIAL_ID.Hello).m_View);
