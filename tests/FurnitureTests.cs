@@ -33,7 +33,7 @@ public class FurnitureTests : HouseTest
         Progression.Coins = 39;
         OpenPicker("Sofa");
         Assert.Equal("the button that sends Click_Color02 is disabled", Commands.Button("Click_Color02"));
-        Assert.Equal("", Commands.Button("Click_Preview_Color02"));
+        Press("Click_Preview_Color02");
         Assert.Equal(Colour(ColorManager.COLORS.Blue), Shown(sofa));
         Press("Click_Cancel");
         Assert.Equal(Colour(ColorManager.COLORS.Green), Shown(sofa));
