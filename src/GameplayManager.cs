@@ -143,7 +143,7 @@ public class GameplayManager : Singleton<GameplayManager>
 	
 	private void ShowMenu()
 	{
-		AnimWindow oLoadingScreen = (AnimWindow)(WindowsManager.Instance.GetWindow(WindowID.ID.LoadingWindow)as AnimWindow);
+		AnimWindow oLoadingScreen = WindowsManager.Instance.GetWindow(WindowID.ID.LoadingWindow) as AnimWindow;
 		oLoadingScreen.CloseWindow();
 		CameraManager.Instance.StartIntro();
 	}

@@ -106,7 +106,7 @@ public class HelpPopup : AnimWindow
 		m_Title.text = m_Datas[m_CurrentTutorial].Title;
 		m_Message.text = m_Datas[m_CurrentTutorial].Message;
 
-		m_CurrentImg = GameObject.Instantiate(m_Datas[m_CurrentTutorial].m_Image) as GameObject;
+		m_CurrentImg = GameObject.Instantiate(m_Datas[m_CurrentTutorial].m_Image);
 
 		Transform _Tr = m_CurrentImg.transform;
 

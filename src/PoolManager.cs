@@ -53,7 +53,7 @@ public class PoolManager : Singleton<PoolManager>
         }
         for (int i = 0; i < ai_Count; i++)
         {
-            GameObject lo_Copy = (GameObject)Instantiate(lo_Prefab);
+            GameObject lo_Copy = Instantiate(lo_Prefab);
             lo_Copy.SetActive(false);
             lo_Copy.transform.parent = (ao_Parent != null) ? ao_Parent : transform;
             if (ab_Static)

@@ -46,7 +46,7 @@ public class TutorialPopup : AnimWindow
         m_Message.text = tutorialData.Message;
 
         //Instantiate Img and Display it
-        mCurrentImg = Instantiate(tutorialData.m_Image) as GameObject;
+        mCurrentImg = Instantiate(tutorialData.m_Image);
         Transform go = mCurrentImg.transform;
         
         go.parent = m_AnchorImg;

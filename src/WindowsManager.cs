@@ -89,7 +89,7 @@ public class WindowsManager : Singleton<WindowsManager>
         }
         m_OpenWindows.Add(lo_Open);
 
-        GameObject lo_Window = Instantiate(lo_View) as GameObject;
+        GameObject lo_Window = Instantiate(lo_View);
         lo_Window.name = ae_ID.ToString();
         lo_Open.m_Window = lo_Window.GetComponent<Window>();
 
