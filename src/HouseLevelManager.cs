@@ -84,7 +84,7 @@ public class HouseLevelManager : MonoBehaviour
 				if(!_awake)
 				{
 					int j = 0;
-					for(int f = 2 ; f < 6 ; f++)
+					for(int f = ProgressionManager.MAIN_CHARACTER_COUNT ; f < ProgressionManager.CHARACTER_COUNT ; f++)
 					{
 						j ++;
 						if(m_HouseLevelData[i].m_FriendsCharacters >= j)
